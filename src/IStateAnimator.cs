@@ -1,0 +1,4 @@
+public interface IStateAnimator
+{
+    void SetTransform(float t);
+}

@@ -1,0 +1,118 @@
+using UnityEngine;
+
+namespace _Project.Scripts.Player
+{
+    public class PlayerMoveState : PlayerState
+    {
+        public float debugVelocity;
+        public float debugDrag;
+        private Vector2 _currentDirection;
+        public bool isStair;
+
+        public override void UpdateState()
+        {
+        }
+
+        public override void FixedUpdateState()
+        {
+            var ray = new Ray(transform.position + new Vector3(0, transform.localScale.y, 0),
+                Vector3.down + new Vector3(playerStateMachine.camera.transform.forward.x, 0,
+                    playerStateMachine.camera.transform.forward.z) * 2);
+
+            isStair = Physics.Raycast(ray, transform.localScale.y * 1.5f, playerStateMachine.groundLayer);
+
+            var addForce = playerStateMachine.camera.transform.forward * _currentDirection.y *
+                           playerStateMachine.playerData.moveAcceleration.y +
+                           playerStateMachine.camera.transform.right * _currentDirection.x *
+                           playerStateMachine.playerData.moveAcceleration.x;
+
+            if (_currentDirection.y < 0)
+            {
+                addForce = playerStateMachine.camera.transform.forward * _currentDirection.y *
+                           playerStateMachine.playerData.moveAcceleration.z +
+                           playerStateMachine.camera.transform.right * _currentDirection.x *
+                           playerStateMachine.playerData.moveAcceleration.x;
+            }
+
+            addForce = new Vector3(addForce.x, 0, addForce.z) *
+                       (isStair ? playerStateMachine.playerData.stairSlow : 1);
+
+
+            var inertia = playerStateMachine.playerData.moveInertia *
+                          Mathf.Min((Time.fixedDeltaTime * 60), 1);
+            playerStateMachine.rigidbody.velocity = new Vector3(playerStateMachine.rigidbody.velocity.x * inertia,
+                playerStateMachine.rigidbody.velocity.y,
+                inertia * playerStateMachine.rigidbody.velocity.z);
+
+            playerStateMachine.rigidbody.AddForce(addForce);
+
+            if (playerStateMachine.rigidbody.velocity.magnitude > playerStateMachine.playerData.maxVelocity)
+            {
+                var drag = 1 - playerStateMachine.playerData.moveDrag * Mathf.Min((Time.fixedDeltaTime * 60), 1);
+                playerStateMachine.rigidbody.velocity = new Vector3(playerStateMachine.rigidbody.velocity.x * drag,
+                    playerStateMachine.rigidbody.velocity.y,
+                    playerStateMachine.rigidbody.velocity.z * drag);
+            }
+
+            debugDrag = 1 - playerStateMachine.playerData.moveDrag * Mathf.Min((Time.fixedDeltaTime * 60), 1);
+            debugVelocity = playerStateMachine.rigidbody.velocity.magnitude;
+        }
+
+        public override bool TestValidState()
+        {
+            return true;
+        }
+
+        public override void EnterState()
+        {
+            playerStateMachine.playerSounds.isWalking = true;
+            playerStateMachine.playerSounds.PlayFootStepSound();
+        }
+
+        public override void ExitState()
+        {
+            playerStateMachine.playerSounds.isWalking = false;
+            playerStateMachine.playerSounds.PlayFootStepSound();
+
+        }
+
+        public override void DirectionInput(Vector2 direction)
+        {
+            _currentDirection = direction;
+
+            if (_currentDirection == Vector2.zero)
+            {
+                playerStateMachine.ChangeState(playerStateMachine.playerIdleState);
+            }
+        }
+
+        public override void JumpInput()
+        {
+            playerStateMachine.ChangeState(playerStateMachine.playerJumpState);
+        }
+
+        public override void RunInput(bool isActive)
+        {
+            if (isActive)
+            {
+                playerStateMachine.ChangeState(playerStateMachine.playerRunState);
+            }
+        }
+
+        public override void TakeItem()
+        {
+        }
+
+        public override void UseItem()
+        {
+        }
+
+        private void Start()
+        {
+        }
+
+        private void Update()
+        {
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+namespace _Project.Scripts.Player
+{
+    public abstract class PlayerState : MonoBehaviour
+    {
+        public PlayerStateMachine playerStateMachine;
+
+        public abstract void UpdateState();
+        public abstract void FixedUpdateState();
+        public abstract bool TestValidState();
+
+        public abstract void EnterState();
+        public abstract void ExitState();
+
+        public abstract void DirectionInput(Vector2 direction);
+        public abstract void JumpInput();
+        public abstract void RunInput(bool isActive);
+        public abstract void TakeItem();
+        public abstract void UseItem();
+    }
+}

@@ -1,0 +1,8 @@
+namespace _Project.Scripts.Shared
+{
+    public enum SceneType
+    {
+        MainMenu,
+        MainScene
+    }
+}

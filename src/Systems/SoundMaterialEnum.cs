@@ -1,0 +1,11 @@
+namespace _Project.Scripts.Systems
+{
+    public enum SoundMaterialEnum
+    {
+        Concrete,
+        ConcreteRug,
+        Wood,
+        WoodRug,
+        Stairs
+    }
+}
