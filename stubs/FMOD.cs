@@ -1,6 +1,6 @@
 // Stand-in for the FMOD for Unity integration (FMODUnity, FMOD), an audio device stand-in: it prints
-// each event it plays and each stop, and keeps what it played and the last value of each parameter
-// where the host and the tests can read them.
+// each event it plays and each stop, and keeps both (a stop as "stop") and the last value of each
+// parameter where the host and the tests can read them.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -39,15 +39,25 @@ namespace UnityEngine.InputSystem
 
         private static bool IsPressed(object value) => value is float f && f >= 0.5f;
 
-        // A Button performs on press, a PassThrough on each change, a Value on each change too.
+        // A Button performs on press, a PassThrough on each change; a Value is only read.
         internal static void SetControl(string path, object value)
         {
             _controls.TryGetValue(path, out var old);
             _controls[path] = value;
             if (Equals(old, value)) return;
             foreach (var action in _enabled.Where(a => a._binding == path).ToList())
-                if (action._type != InputActionType.Button || (IsPressed(value) && !IsPressed(old)))
-                    action.performed?.Invoke(new CallbackContext(action));
+                if (action._type == InputActionType.PassThrough || (action._type == InputActionType.Button && IsPressed(value) && !IsPressed(old)))
+                {
+                    // As the Input System does, an exception in a callback is logged and play goes on.
+                    try
+                    {
+                        action.performed?.Invoke(new CallbackContext(action));
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogError(e);
+                    }
+                }
         }
 
         internal static void Clear()
