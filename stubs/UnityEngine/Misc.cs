@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         public static float deltaTime => Engine.StepTime;
         public static float fixedDeltaTime => Engine.StepTime;
-        public static float time => (float)Engine.Now;
     }
 
     public static class Debug

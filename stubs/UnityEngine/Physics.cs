@@ -179,8 +179,9 @@ namespace UnityEngine
 
             foreach (var pair in touching.Where(p => !_touching.Contains(p)).ToList()) Notify("OnTriggerEnter", pair);
             // As in Unity, a collider that is disabled or destroyed while touching sends no exit.
-            foreach (var pair in _touching.Where(p => !touching.Contains(p)).ToList())
-                if (Live().Contains(pair.Item1) && Live().Contains(pair.Item2)) Notify("OnTriggerExit", pair);
+            var live = Live().ToList();
+            foreach (var pair in _touching.Where(p => !touching.Contains(p) && live.Contains(p.Item1) && live.Contains(p.Item2)).ToList())
+                Notify("OnTriggerExit", pair);
             _touching = touching;
         }
 
