@@ -210,8 +210,7 @@ namespace UnityEngine
             var body = collider.attachedRigidbody;
             var owners = body && body.gameObject != collider.gameObject ? new[] { collider.gameObject, body.gameObject } : new[] { collider.gameObject };
             foreach (var behaviour in owners.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
-                if (!behaviour.destroyed && behaviour.enabled && behaviour.gameObject.activeInHierarchy && behaviour.awoken)
-                    Engine.Send(behaviour, message, other);
+                if (Engine.Runs(behaviour)) Engine.Send(behaviour, message, other);
         }
     }
 }
