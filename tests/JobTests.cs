@@ -135,6 +135,19 @@ namespace Tests
         }
 
         [Fact]
+        public void PlayerFallingOffTheEdgeKeepsWalkingAndRunningSpeed()
+        {
+            Game();
+            Move(1, 0);
+            Wait(6.5f);
+            Assert.True(Player.rigidbody.velocity.y < -5);
+            Assert.Equal(4, Player.rigidbody.velocity.x, 0.5f);
+            Hold("leftShift", true);
+            Wait(1);
+            Assert.Equal(7, Player.rigidbody.velocity.x, 0.5f);
+        }
+
+        [Fact]
         public void StairsSlowThePlayerAndSoundOfWood()
         {
             Game();

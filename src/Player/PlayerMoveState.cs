@@ -46,7 +46,8 @@ namespace _Project.Scripts.Player
 
             playerStateMachine.rigidbody.AddForce(addForce);
 
-            if (playerStateMachine.rigidbody.velocity.magnitude > playerStateMachine.playerData.maxVelocity)
+            if (new Vector3(playerStateMachine.rigidbody.velocity.x, 0, playerStateMachine.rigidbody.velocity.z).magnitude >
+                playerStateMachine.playerData.maxVelocity)
             {
                 var drag = 1 - playerStateMachine.playerData.moveDrag * Mathf.Min((Time.fixedDeltaTime * 60), 1);
                 playerStateMachine.rigidbody.velocity = new Vector3(playerStateMachine.rigidbody.velocity.x * drag,
