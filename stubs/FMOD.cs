@@ -1,6 +1,6 @@
 // Stand-in for the FMOD for Unity integration (FMODUnity, FMOD), an audio device stand-in: it prints
-// each event it plays and each stop, and keeps both (a stop as "stop") and the last value of each
-// parameter where the host and the tests can read them.
+// each event it plays and each stop, and keeps both (a stop of all sound as "stop", of one event as
+// "stop" and its path) and the last value of each parameter where the host and the tests can read them.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -26,6 +26,9 @@ namespace FMODUnity
             System.Console.WriteLine("[FMOD] Play " + path);
         }
 
+        public static FMOD.Studio.EventInstance CreateInstance(EventReference eventReference) =>
+            new FMOD.Studio.EventInstance { Path = eventReference.Path };
+
         public static void PlayOneShotAttached(EventReference eventReference, GameObject gameObject) =>
             PlayOneShotAttached(eventReference.Path, gameObject);
 
@@ -47,7 +50,8 @@ namespace FMOD
 {
     public enum RESULT
     {
-        OK
+        OK,
+        ERR_INVALID_HANDLE
     }
 
     public class System
@@ -81,5 +85,32 @@ namespace FMOD.Studio
             Parameters[name] = value;
             return RESULT.OK;
         }
+    }
+
+    public enum STOP_MODE
+    {
+        ALLOWFADEOUT
+    }
+
+    // A created event: the default one is no event, as an invalid handle.
+    public struct EventInstance
+    {
+        internal string Path;
+
+        public RESULT start()
+        {
+            FMODUnity.RuntimeManager.PlayOneShot(Path);
+            return RESULT.OK;
+        }
+
+        public RESULT stop(STOP_MODE mode)
+        {
+            if (Path == null) return RESULT.ERR_INVALID_HANDLE;
+            FMODUnity.RuntimeManager.Played.Add("stop " + Path);
+            global::System.Console.WriteLine("[FMOD] Stop " + Path);
+            return RESULT.OK;
+        }
+
+        public RESULT release() => RESULT.OK;
     }
 }

@@ -38,9 +38,11 @@ namespace Tests
             Click("Play");
             Wait(1.2f);
             Assert.True(Played("event:/Music/Normal"));
+            Assert.True(Played("stop event:/Music/Menu"));
             Assert.False(Played("event:/Music/Horror"));
             WaitForDark();
             Assert.True(Played("event:/Music/Horror"));
+            Assert.True(Played("stop event:/Music/Normal"));
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using FMOD.Studio;
 using FMODUnity;
 using UnityEngine;
 using UnityEngine.Serialization;
@@ -10,22 +11,31 @@ namespace _Project.Scripts.Systems
         [SerializeField] private EventReference _menuMusic;
         [FormerlySerializedAs("_gameMusic")] [SerializeField] private EventReference _gameMusicNormal;
         [SerializeField] private EventReference _gameMusicHorror;
+        private EventInstance _music;
         
         
         
         private void Start()
         {
-            RuntimeManager.PlayOneShot(_menuMusic);
+            PlayMusic(_menuMusic);
         }
 
         public void OnLightPhaseStarted()
         {
-            RuntimeManager.PlayOneShotAttached(_gameMusicNormal, gameObject);
+            PlayMusic(_gameMusicNormal);
         }
 
         public void OnDarkPhaseStarted()
         {
-            RuntimeManager.PlayOneShotAttached(_gameMusicHorror, gameObject);
+            PlayMusic(_gameMusicHorror);
+        }
+
+        private void PlayMusic(EventReference music)
+        {
+            _music.stop(STOP_MODE.ALLOWFADEOUT);
+            _music.release();
+            _music = RuntimeManager.CreateInstance(music);
+            _music.start();
         }
         
     }
