@@ -257,6 +257,7 @@ namespace Tests
             Press("r");
             Assert.Contains("[GameManager] Can't reset game yet.", Log);
             while (Alpha("Prompt: R to restart") == 0) Wait(0.1f);
+            var oldPlayer = Player;
             Press("r");
             Wait(0.25f);
             Assert.InRange(Alpha("Fade"), 0.1f, 0.99f);
@@ -265,6 +266,8 @@ namespace Tests
             Assert.Equal(0, Alpha("Prompt: R to restart"));
             Assert.Equal("01:00", Text("Timer"));
             Assert.Null(Monster);
+            Hold("leftShift", true);
+            Assert.False(oldPlayer.isRunning);
         }
     }
 }

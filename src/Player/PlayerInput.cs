@@ -20,6 +20,11 @@ namespace _Project.Scripts.Player
             _inputAction.InGame.Use.performed += UseInput;
         }
 
+        void OnDestroy()
+        {
+            _inputAction.Disable();
+        }
+
        
         void Update()
         {
