@@ -28,6 +28,11 @@ namespace _Project.Scripts.Systems.Dimension
             }
         }
 
+        private void Awake()
+        {
+            _volume = GetComponent<Volume>();
+        }
+
         private void OnValidate()
         {
             _volume = GetComponent<Volume>();
