@@ -26,6 +26,7 @@ while (!EngineHost.HasQuit && (line = Console.ReadLine()) != null)
     if (words.Length == 0) continue;
     if (Console.IsInputRedirected) Console.WriteLine("> " + line);
     float Number(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
+    bool IsNumber(int i) => float.TryParse(words[i], CultureInfo.InvariantCulture, out _);
 
     switch (words[0])
     {
@@ -35,7 +36,7 @@ while (!EngineHost.HasQuit && (line = Console.ReadLine()) != null)
             if (button) button.onClick.Invoke();
             else Console.WriteLine("No " + words[1] + " button here.");
             break;
-        case "move" when words.Length == 3:
+        case "move" when words.Length == 3 && IsNumber(1) && IsNumber(2):
             EngineHost.SetControl("<Gamepad>/leftStick", new Vector2(Number(1), Number(2)));
             break;
         case "press" when words.Length == 2:
@@ -44,7 +45,7 @@ while (!EngineHost.HasQuit && (line = Console.ReadLine()) != null)
         case "release" when words.Length == 2:
             EngineHost.SetControl("<Keyboard>/" + words[1], 0f);
             break;
-        case "wait" when words.Length == 2:
+        case "wait" when words.Length == 2 && IsNumber(1):
             EngineHost.Run(Number(1));
             break;
         case "status":

@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using Host;
 using UnityEngine;
 using Xunit;
 using _Project.Scripts.Player;
@@ -33,6 +36,15 @@ namespace Tests
             Assert.Equal(0, Alpha("Prompt: E to paint"));
             Press("e");
             Assert.False(Object.FindFirstObjectByType<PaintConsumer>().IsPainted);
+        }
+
+        [Fact]
+        public void HostShowsTheCommandsForAMistypedNumber()
+        {
+            Menu();
+            Console.SetIn(new StringReader("wait x\nmove 0 y\nquit\n"));
+            typeof(Scenes).Assembly.EntryPoint.Invoke(null, new object[] { Array.Empty<string>() });
+            Assert.Equal(3, Log.Split("Commands:").Length - 1);
         }
 
         [Fact]
