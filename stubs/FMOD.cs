@@ -29,9 +29,6 @@ namespace FMODUnity
         public static FMOD.Studio.EventInstance CreateInstance(EventReference eventReference) =>
             new FMOD.Studio.EventInstance { Path = eventReference.Path };
 
-        public static void PlayOneShotAttached(EventReference eventReference, GameObject gameObject) =>
-            PlayOneShotAttached(eventReference.Path, gameObject);
-
         public static void PlayOneShotAttached(string path, GameObject gameObject)
         {
             Played.Add(path);
