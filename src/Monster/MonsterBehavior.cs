@@ -127,7 +127,7 @@ namespace _Project.Scripts.Monster
         {
             yield return new WaitForSecondsRealtime(2f);
 
-            _isDraging = _isDraging == false;
+            _isDraging = !_isDraging;
 
             StartCoroutine(DragAway());
         }
