@@ -48,8 +48,7 @@ namespace _Project.Scripts.Systems.Items.Paint
 
             foreach (var t in image)
             {
-                var random = Mathf.RoundToInt(Random.Range(0, images.Count));
-                t.sprite = images[random];
+                t.sprite = images[Random.Range(0, images.Count)];
             }
 
             triggerCollider.enabled = true;
