@@ -138,7 +138,7 @@ namespace _Project.Scripts.Systems
         {
             Debug.Log("[GameManager] Dark phase started.");
 
-            TeleportAndActivateMonsterAtRandomPosition();
+            TeleportAndActivateMonsterAtFarthestPosition();
 
             Singleton<MusicManager>.Instance.OnDarkPhaseStarted();
             OnDarkPhaseStarted?.Invoke();
@@ -228,7 +228,7 @@ namespace _Project.Scripts.Systems
             yield return null;
         }
 
-        private void TeleportAndActivateMonsterAtRandomPosition()
+        private void TeleportAndActivateMonsterAtFarthestPosition()
         {
             var player = FindFirstObjectByType<PlayerStateMachine>().gameObject;
             if (player == null)
@@ -260,8 +260,8 @@ namespace _Project.Scripts.Systems
             });
             
             // Récupérer le point d'apparition du monstre le plus éloigné du joueur
-            var randomSpawnPoint = spawnPoints[spawnPoints.Length - 1];
-            monster.transform.position = randomSpawnPoint.transform.position;
+            var farthestSpawnPoint = spawnPoints[spawnPoints.Length - 1];
+            monster.transform.position = farthestSpawnPoint.transform.position;
             monster.gameObject.SetActive(true);
             monster.InitMonster();
         }
