@@ -68,7 +68,7 @@ namespace Tests
 
         public static void WaitForDark()
         {
-            for (var i = 0; i < 3500 && !Monster; i++) Wait(0.02f);
+            for (var i = 0; i < 3500 && !Monster; i++) Wait(Time.fixedDeltaTime);
         }
 
         public static string Text(string name) => Object.FindObjectsByType<TMP_Text>(FindObjectsSortMode.None).First(t => t.name == name).text;

@@ -10,7 +10,7 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
-    // The rules the jobs rest on: what the game refuses.
+    // The rules the game rests on: what it refuses.
     public class RuleTests
     {
         [Fact]
@@ -52,7 +52,7 @@ namespace Tests
         {
             Game();
             WaitForDark();
-            while (MonsterDistance > 1.5f) Wait(0.02f);
+            while (MonsterDistance > 1.5f) Wait(Time.fixedDeltaTime);
             Assert.Equal(0, Alpha("Prompt: E to give a candy"));
             Assert.False(Player.doNeedSave);
         }

@@ -10,8 +10,8 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
-    // One test a job of the game, played as from the host.
-    public class JobTests
+    // The game played as from the host, one part at a time.
+    public class GameplayTests
     {
         [Fact]
         public void MainMenuFadesInPlayLoadsTheGameQuitQuits()
@@ -66,7 +66,7 @@ namespace Tests
             var pulse = 0f;
             for (var i = 0; i < 50; i++)
             {
-                Wait(0.02f);
+                Wait(Time.fixedDeltaTime);
                 pulse = Mathf.Max(pulse, timer.localScale.x);
             }
 
@@ -125,7 +125,7 @@ namespace Tests
             Hold("leftShift", false);
             Assert.IsType<PlayerMoveState>(Player.currentState);
             Move(0, 0);
-            Wait(0.02f);
+            Wait(Time.fixedDeltaTime);
             Assert.IsType<PlayerIdleState>(Player.currentState);
             Press("space");
             Wait(0.3f);
@@ -206,7 +206,7 @@ namespace Tests
             Wait(3);
             Move(0, 0);
             WaitForDark();
-            while (Alpha("Prompt: E to give a candy") == 0) Wait(0.02f);
+            while (Alpha("Prompt: E to give a candy") == 0) Wait(Time.fixedDeltaTime);
             var speed = Monster.currentSpeed;
             Press("e");
             Assert.Equal("1", Text("CandyCount"));
@@ -224,7 +224,7 @@ namespace Tests
         {
             Game();
             WaitForDark();
-            while (!(Player.currentState is PlayerDeathState)) Wait(0.02f);
+            while (!(Player.currentState is PlayerDeathState)) Wait(Time.fixedDeltaTime);
             var distance = MonsterDistance;
             Wait(2.9f);
             Assert.True(MonsterDistance > distance + 2);
